@@ -15,6 +15,7 @@ public class CoinSoundIncreasing : MonoBehaviour
 
     public void PlayCoinSound()
     {
-
+        myAud.clip = coinAud;
+        myAud.Play();
     }
 }

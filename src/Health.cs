@@ -55,6 +55,8 @@ public class Health : MonoBehaviour
 
                     if (horse)
                     {
+                        HorseShot();
+                        ReviveOption(false);
                     }
                     else
                     {
@@ -149,6 +151,12 @@ public class Health : MonoBehaviour
                 SoundManager.insta.PlayingSound("Star", 0.1f);
             }
 
+        }
+        if (other.tag == "Clue")
+        {
+            other.gameObject.SetActive(false);
+            UIManager.insta.numberOfClues--;
+            UIManager.insta.RefreshHUD();
         }
         if (other.tag == "Archer")
         {

@@ -25,6 +25,7 @@ public class MyAdManager : MonoBehaviour {
 	}
 	
 	public void CheckIfInternetConnected(){
+		IsConnectedToInternet = Application.internetReachability != NetworkReachability.NotReachable;
 	}
 	void InitialiseOneConnected() {
 	}

@@ -2,7 +2,7 @@ using UnityEngine;
 using System.Collections;
 using UnityEngine.UI;
 
-public class ElephantGameScript : MonoBehaviour
+public class Animals : MonoBehaviour
 {
 
     public enum PlayAnimation
