@@ -75,7 +75,7 @@ public static class Program
 		Watch("Level menu", () => ui().spacer.childCount < Scenes.buildList.Length - 2 ? null : string.Concat(ui().spacer.Cast<Transform>().Select(Describe)));
 		Watch("Play panel", () => ui().finalPlayPanel.activeSelf ? "shown" : "hidden");
 		Watch("Titles", () => ui().ListToDisplay.text == "" ? null : ui().ListToDisplay.text);
-		Watch("Message", () => ui().playBtn.transform.GetChild(0).gameObject.activeInHierarchy ? ui().playBtn.GetComponentInChildren<Text>().text : null);
+		Watch("Message", () => ui().playBtn.GetComponentInChildren<Text>() is Text t && t.text != "" ? t.text : null);
 		Watch("Loading", () => ui().GetComponentInChildren<Slider>() is Slider s ? (s.value * 100).ToString("0") + "%" : "done");
 		Watch("Tap to run", () => CameraFollow.insta.tapButton.gameObject.activeSelf ? "shown" : "hidden");
 		Watch("Stars", () => ui().starText.text);

@@ -172,11 +172,11 @@ public static class Scenes
 		ui.spacer = Child("Spacer", menu).transform;
 		ui.ListToDisplay = Text<Text>("ListToDisplay", Child("TitleList", menu));
 		Child("Frame", ui.ListToDisplay.gameObject);
-		ui.finalPlayPanel = Child("FinalPlayPanel", menu);
+		ui.finalPlayPanel = Child("FinalPlayPanel", menu, false);
 		ui.playBtn = Text<Button>("PlayButton", ui.finalPlayPanel);
-		Text<Text>("ComingSoonText", Child("ComingSoon", ui.playBtn.gameObject));
+		Text<Text>("ComingSoonText", Child("ComingSoon", ui.playBtn.gameObject, false));
 		ui.levelLoadButton = LevelButtonPrefab();
-		canvas.AddComponent<FirstTime>().playBtn = ui.playBtn;
+		canvas.AddComponent<FirstTime>().playBtn = Text<Button>("MenuPlayButton", menu);
 
 		GameObject managers = Root("GameManager");
 		GameManager game = managers.AddComponent<GameManager>();

@@ -50,10 +50,12 @@ namespace UnityEngine
 			return go;
 		}
 
-		/// <summary>A pointer click on a UI object: every IPointerClickHandler on it is told.</summary>
+		/// <summary>A pointer click on a UI object: every IPointerClickHandler on it is told. As in Unity, the
+		/// click comes in a frame's Update, after the Start of everything shown.</summary>
 		public static void Click(GameObject go)
 		{
 			if (!go.activeInHierarchy) return;
+			StartPending();
 			foreach (IPointerClickHandler h in go.GetComponents<IPointerClickHandler>())
 				h.OnPointerClick(new PointerEventData());
 		}
@@ -114,12 +116,7 @@ namespace UnityEngine
 				op.isDone = true;
 			}
 			Time.Advance(dt);
-			foreach (MonoBehaviour mb in Live())
-				if (!mb.started && mb.isActiveAndEnabled && !mb.destroyed)
-				{
-					mb.started = true;
-					Call(mb, "Start", null);
-				}
+			StartPending();
 			foreach (MonoBehaviour mb in Live()) if (mb.isActiveAndEnabled && mb.started) Call(mb, "FixedUpdate", null);
 			Physics();
 			foreach (MonoBehaviour mb in Live()) if (mb.isActiveAndEnabled && mb.started) Call(mb, "Update", null);
@@ -127,6 +124,16 @@ namespace UnityEngine
 			RunRoutines();
 			Input.EndFrame();
 			Application.isShowingSplashScreen = false;
+		}
+
+		static void StartPending()
+		{
+			foreach (MonoBehaviour mb in Live())
+				if (!mb.started && mb.isActiveAndEnabled && !mb.destroyed)
+				{
+					mb.started = true;
+					Call(mb, "Start", null);
+				}
 		}
 
 		internal static void RequestScene(int index) { pendingScene = index; }
