@@ -6,17 +6,6 @@ public class RunTests : World
 {
 	static Transform Rider { get { return LaneAndJumpController.insta.transform; } }
 
-	static GameObject Zone(string tag, float z)
-	{
-		GameObject go = Scenes.Root(tag);
-		go.tag = tag;
-		go.transform.position = new Vector3(0, 0, z);
-		BoxCollider box = go.AddComponent<BoxCollider>();
-		box.isTrigger = true;
-		box.size = new Vector3(6, 4, 1);
-		return go;
-	}
-
 	static float Peak(float seconds)
 	{
 		float peak = 0;
@@ -48,6 +37,7 @@ public class RunTests : World
 		TargetManager.insta.path.GetChild(0).position = new Vector3(5, 0, 10);
 		Host.Step();
 		GameObject zone = Zone("TurnMod", 0);
+		zone.tag = "TurnMod";
 		SetTurnMod mod = zone.AddComponent<SetTurnMod>();
 		mod.turnState = state;
 		mod.exponentialFactor = 200;

@@ -40,11 +40,7 @@ public class SectionTests : World
 	public void SectionShowsItsPartsResetOnEntryAndHidesThemOnExit()
 	{
 		Level(1, Element("Star", 3, 60));
-		GameObject root = Scenes.Root("Section");
-		root.transform.position = new Vector3(0, 0, 20);
-		BoxCollider box = root.AddComponent<BoxCollider>();
-		box.isTrigger = true;
-		box.size = new Vector3(6, 4, 10);
+		GameObject root = Zone("Section", 20, 10);
 		StarDisplay section = root.AddComponent<StarDisplay>();
 		section.allStars = new List<GameObject>();
 		section.allTigers = new List<GameObject>();

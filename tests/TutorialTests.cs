@@ -7,14 +7,10 @@ public class TutorialTests : World
 	SpriteRenderer hint;
 	Animator blink;
 
-	void Zone(Tutorial.GestureType gesture, params string[] elements)
+	void HintZone(Tutorial.GestureType gesture, params string[] elements)
 	{
 		Level(1, elements);
-		GameObject zone = Scenes.Root("Tutorial");
-		zone.transform.position = new Vector3(0, 0, 15);
-		BoxCollider box = zone.AddComponent<BoxCollider>();
-		box.isTrigger = true;
-		box.size = new Vector3(6, 4, 1);
+		GameObject zone = Zone("Tutorial", 15);
 		Tutorial tutorial = zone.AddComponent<Tutorial>();
 		tutorial.selectGesture = gesture;
 		tutorial.SwipeUp = up;
@@ -30,7 +26,7 @@ public class TutorialTests : World
 	[Fact]
 	public void UpHintBlinksUntilTheJumpKey()
 	{
-		Zone(Tutorial.GestureType.SwipeUp, Element("TimeScale", 0, 15));
+		HintZone(Tutorial.GestureType.SwipeUp, Element("TimeScale", 0, 15));
 		RunTo(15);
 		Assert.Same(up, hint.sprite);
 		Assert.True(Triggered(blink, "Blink"));
@@ -46,7 +42,7 @@ public class TutorialTests : World
 	[InlineData(true)]
 	public void LeftHintIsSkippedInTheLeftLane(bool inLeftLane)
 	{
-		Zone(Tutorial.GestureType.SwipeLeft, Element("Star", 3, 30));
+		HintZone(Tutorial.GestureType.SwipeLeft, Element("Star", 3, 30));
 		if (inLeftLane) Press(KeyCode.A);
 		RunTo(15);
 		Assert.Same(inLeftLane ? null : left, hint.sprite);
@@ -55,7 +51,7 @@ public class TutorialTests : World
 	[Fact]
 	public void RestartResetsPendingHints()
 	{
-		Zone(Tutorial.GestureType.SwipeUp, Element("Star", 3, 15));
+		HintZone(Tutorial.GestureType.SwipeUp, Element("Star", 3, 15));
 		Assert.True(Host.RunUntil(() => UIManager.insta.gameOverPanel.activeSelf, 30f));
 		Host.Click(UIManager.insta.gameOverPanel.transform.Find("RestartButton").gameObject);
 		Assert.True(Triggered(blink, "Reset"));

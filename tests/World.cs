@@ -68,5 +68,16 @@ public abstract class World : IDisposable
 		Assert.True(Host.RunUntil(() => Speed.insta.transform.position.z >= z, 60f));
 	}
 
+	/// <summary>An inactive root holding a trigger box across the lanes at z, as a zone in a scene.</summary>
+	protected static GameObject Zone(string name, float z, float depth = 1)
+	{
+		GameObject go = Scenes.Root(name);
+		go.transform.position = new Vector3(0, 0, z);
+		BoxCollider box = go.AddComponent<BoxCollider>();
+		box.isTrigger = true;
+		box.size = new Vector3(6, 4, depth);
+		return go;
+	}
+
 	protected static bool Triggered(Animator anim, string parameter) { return anim.GetBool(parameter); }
 }
