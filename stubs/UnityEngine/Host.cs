@@ -184,7 +184,7 @@ namespace UnityEngine
 			routines.RemoveAll(r => owners.Contains(r.owner));
 		}
 
-		internal static MethodInfo Find(Type type, string name, object arg)
+		internal static MethodInfo Find(Type type, string name)
 		{
 			if (methods.TryGetValue((type, name), out MethodInfo found)) return found;
 			for (Type t = type; t != null && found == null; t = t.BaseType)
@@ -211,7 +211,7 @@ namespace UnityEngine
 		/// <summary>Sends a message by name, private methods too; tells whether the behaviour had it.</summary>
 		internal static bool Call(MonoBehaviour target, string name, object arg)
 		{
-			MethodInfo m = Find(target.GetType(), name, arg);
+			MethodInfo m = Find(target.GetType(), name);
 			if (m == null) return false;
 			object result = Invoke(target, m, arg);
 			if (result is IEnumerator e) StartRoutine(target, e, null);
@@ -274,7 +274,7 @@ namespace UnityEngine
 
 		internal static void CancelInvokes(MonoBehaviour owner, string method)
 		{
-			foreach (Invocation i in invokes.Where(i => i.owner == owner && (method == null || i.method == method)).ToList())
+			foreach (Invocation i in invokes.Where(i => i.owner == owner && i.method == method).ToList())
 			{
 				i.cancelled = true;
 				invokes.Remove(i);

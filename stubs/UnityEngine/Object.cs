@@ -277,14 +277,13 @@ namespace UnityEngine
 
 		public Coroutine StartCoroutine(string methodName, object value = null)
 		{
-			return Host.StartRoutine(this, (IEnumerator)Host.Invoke(this, Host.Find(GetType(), methodName, value), value), methodName);
+			return Host.StartRoutine(this, (IEnumerator)Host.Invoke(this, Host.Find(GetType(), methodName), value), methodName);
 		}
 
 		public void StopCoroutine(string methodName) { Host.StopRoutines(this, methodName); }
 		public void StopAllCoroutines() { Host.StopRoutines(this, null); }
 		public void Invoke(string methodName, float time) { Host.AddInvoke(this, methodName, time, -1f); }
 		public void InvokeRepeating(string methodName, float time, float repeatRate) { Host.AddInvoke(this, methodName, time, repeatRate); }
-		public void CancelInvoke() { Host.CancelInvokes(this, null); }
 		public void CancelInvoke(string methodName) { Host.CancelInvokes(this, methodName); }
 		public static void print(object message) { Debug.Log(message); }
 	}
@@ -305,11 +304,7 @@ namespace UnityEngine
 	}
 
 	[AttributeUsage(AttributeTargets.Class)]
-	public sealed class CreateAssetMenuAttribute : Attribute
-	{
-		public string fileName;
-		public string menuName;
-	}
+	public sealed class CreateAssetMenuAttribute : Attribute { }
 
 	[AttributeUsage(AttributeTargets.Field)]
 	public sealed class HeaderAttribute : Attribute

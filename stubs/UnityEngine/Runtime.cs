@@ -32,7 +32,7 @@ namespace UnityEngine
 		internal static void Reset() { scale = 1f; deltaTime = unscaledDeltaTime = time = unscaledTime = 0f; }
 	}
 
-	public enum KeyCode { None = 0, Space = 32, A = 97, D = 100, S = 115, W = 119 }
+	public enum KeyCode { None = 0, A = 97, D = 100, S = 115, W = 119 }
 
 	/// <summary>The device's state is what the host sets through Host.Key, Host.MouseButton, Host.MouseAt.</summary>
 	public static class Input
@@ -157,9 +157,7 @@ namespace UnityEngine
 
 		public WWW(string url) { request = client.GetStringAsync(url); }
 
-		public bool isDone { get { return request.IsCompleted; } }
 		public string text { get { return request.IsCompletedSuccessfully ? request.Result : ""; } }
-		public string error { get { return request.IsCompleted && !request.IsCompletedSuccessfully ? request.Exception?.GetBaseException().Message ?? "cancelled" : null; } }
 
 		public override bool keepWaiting
 		{
