@@ -303,13 +303,14 @@ namespace UnityEngine
 			contacts.RemoveWhere(p => !all.Contains(p.Item1) || !all.Contains(p.Item2));
 			var bounds = all.ToDictionary(c => c, c => c.Bounds());
 			var bodies = all.ToDictionary(c => c, c => c.attachedRigidbody);
+			var order = all.Select((c, i) => (c, i)).ToDictionary(p => p.c, p => p.i);
 			var seen = new HashSet<(Collider, Collider)>();
 			var events = new List<(Collider, Collider, bool)>();
 			foreach (Collider a in all.Where(c => bodies[c] != null))
 				foreach (Collider b in all)
 				{
 					if (a == b || bodies[a] == bodies[b] || (!a.isTrigger && !b.isTrigger)) continue;
-					var key = all.IndexOf(a) < all.IndexOf(b) ? (a, b) : (b, a);
+					var key = order[a] < order[b] ? (a, b) : (b, a);
 					if (!seen.Add(key)) continue;
 					bool touching = bounds[a].Item1.Overlaps(bounds[a].Item2, bounds[b].Item1, bounds[b].Item2);
 					if (touching && contacts.Add(key)) events.Add((key.Item1, key.Item2, true));
