@@ -3,14 +3,16 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using UnityEngine;
+using UnityEngine.Advertisements;
 using UnityEngine.UI;
 
 /// <summary>
 /// The start: does what the Unity player does with the project (the build's scenes, the frames) and
 /// prints what the player would see. The scripts' own print output goes to standard error.
 ///   splash            the splash and the update check
-///   level N           scene N; commands on standard input: a d w s tap revive skip restart menu K play wait SECONDS
+///   level N           scene N; commands on standard input: a d w s tap revive skip restart menu K play start ads watch wait SECONDS
 ///   editor N          objects to place on standard input (Name x y z), written to Assets/LevelDataXml/LevelN.xml
+/// PlayerPrefs are saved as the program ends, as the player saves them on quit.
 /// </summary>
 public static class Program
 {
@@ -23,9 +25,12 @@ public static class Program
 		Scenes.Install();
 		string mode = args.Length > 0 ? args[0] : "";
 		int index = args.Length > 1 ? int.Parse(args[1]) : 1;
-		if (mode == "splash") return Splash();
-		if (mode == "level") return Level(index);
-		if (mode == "editor") return Editor(index);
+		int code = mode == "splash" ? Splash() : mode == "level" ? Level(index) : mode == "editor" ? Editor(index) : -1;
+		if (code >= 0)
+		{
+			PlayerPrefs.Save();
+			return code;
+		}
 		Console.WriteLine("usage: example splash | level N | editor N");
 		return 2;
 	}
@@ -81,6 +86,8 @@ public static class Program
 		Watch("Stars", () => ui().starText.text);
 		Watch("Revive keys", () => ui().keyText.text);
 		Watch("Clues left", () => ui().clueText.text);
+		Watch("FPS counter", () => Find<FPS>().GetComponent<Text>().text == "" ? null : Find<FPS>().GetComponent<Text>().text);
+		Watch("Hint", Hints);
 		Watch("Distance", () => GameManager.insta.startGame ? ((int)(Speed.insta.transform.position.z / 10) * 10).ToString() + " m" : null);
 		Watch("Lane", () => LaneAndJumpController.insta.positionStand.ToString());
 		Watch("Jumping", () => LaneAndJumpController.insta.isJumping ? "yes" : "no");
@@ -89,6 +96,7 @@ public static class Program
 		Watch("Revive panel", () => ui().revivePanel.activeSelf ? "shown, " + ui().reviveKeyText.text + " keys, " + ui().reviveTimerText.text + " s" : "hidden");
 		Watch("Ad panel", () => ui().adPanel.activeSelf ? "shown" : "hidden");
 		Watch("Game over", () => ui().gameOverPanel.activeSelf ? ui().gameOverText.text : "hidden");
+		Watch("Ads shown", () => Advertisement.shown.Count == 0 ? null : string.Join(", ", Advertisement.shown.Select(p => p.Key + " " + p.Value)));
 		Host.LoadScene(index);
 		Step();
 		string line;
@@ -109,6 +117,10 @@ public static class Program
 				case "restart": Click(() => ui().gameOverPanel.transform.Find("RestartButton").gameObject); break;
 				case "menu": Click(() => ui().spacer.childCount >= int.Parse(words[1]) ? ui().spacer.GetChild(int.Parse(words[1]) - 1).gameObject : null); break;
 				case "play": Click(() => ui().playBtn.gameObject); break;
+				case "start": Click(() => Find<FirstTime>().playBtn.gameObject); break;
+				case "ads": Advertisement.MakeReady(Advertisement.defaultPlacement, ShowResult.Finished); Advertisement.MakeReady("rewardedVideo", ShowResult.Finished); break;
+				// In Unity the game over panel covers the ad panel: once the run is over, Watch Ad can't be clicked.
+				case "watch": if (ui().gameOverPanel.activeSelf) Console.WriteLine("(covered by the game over panel)"); else Click(() => ui().watchAdBtn.gameObject); break;
 				case "wait": Step(float.Parse(words[1], System.Globalization.CultureInfo.InvariantCulture)); break;
 				default: Console.WriteLine("unknown command: " + words[0]); break;
 			}
@@ -116,6 +128,28 @@ public static class Program
 		StepUntil(() => ui().gameOverPanel.activeSelf, 300f);
 		Console.WriteLine("Outcome: " + (ui().gameOverPanel.activeSelf ? ui().gameOverText.text : "still running after 300 s"));
 		return 0;
+	}
+
+	static readonly Dictionary<Animator, string> hints = new Dictionary<Animator, string>();
+
+	/// <summary>The tutorial hints showing, as their animators would play them: Blink shows the hint's sprite,
+	/// OffBlink and Reset hide it. Each trigger is taken as the animator takes it.</summary>
+	static string Hints()
+	{
+		Tutorial[] tutorials = UnityEngine.Object.FindObjectsOfType<Tutorial>();
+		if (tutorials.Length == 0) return null;
+		var showing = new List<string>();
+		foreach (SpriteRenderer hint in tutorials.Select(t => t.GetComponentInChildren<SpriteRenderer>()))
+		{
+			Animator anim = hint.GetComponent<Animator>();
+			foreach (string trigger in new[] { "Blink", "OffBlink", "Reset" }.Where(anim.GetBool))
+			{
+				anim.ResetTrigger(trigger);
+				hints[anim] = trigger == "Blink" && hint.sprite != null ? hint.sprite.name : null;
+			}
+			if (hints.GetValueOrDefault(anim) != null) showing.Add(hints[anim]);
+		}
+		return showing.Count == 0 ? "none" : string.Join(", ", showing);
 	}
 
 	static string Describe(Transform button)

@@ -117,7 +117,26 @@ public static class Scenes
 		jumpMod.jumpMaxHeight = 2.5f;
 		prefabs[12].AddComponent<Animator>();
 		prefabs[12].AddComponent<FallObject>();
+		foreach (Tutorial.GestureType gesture in Enum.GetValues(typeof(Tutorial.GestureType)))
+			prefabs.Add(Hint(gesture, zone));
 		return prefabs.ToArray();
+	}
+
+	/// <summary>A tutorial hint, one prefab a gesture: a zone that slows time, with the hint's sprite and
+	/// animator on its first child.</summary>
+	static GameObject Hint(Tutorial.GestureType gesture, Vector3 zone)
+	{
+		GameObject go = Prefab(gesture.ToString(), "TimeScale", zone);
+		Tutorial tutorial = go.AddComponent<Tutorial>();
+		tutorial.selectGesture = gesture;
+		tutorial.SwipeUp = new Sprite("SwipeUp");
+		tutorial.SwipeDown = new Sprite("SwipeDown");
+		tutorial.SwipeLeft = new Sprite("SwipeLeft");
+		tutorial.SwipeRight = new Sprite("SwipeRight");
+		GameObject hint = Child("Hint", go);
+		hint.AddComponent<SpriteRenderer>();
+		hint.AddComponent<Animator>();
+		return go;
 	}
 
 	static GameObject LevelButtonPrefab()
@@ -143,7 +162,21 @@ public static class Scenes
 	{
 		string file = Path.Combine(dataFolder, Host.scenes[index] + ".xml");
 		string xml = File.Exists(file) ? File.ReadAllText(file) : null;
-		float farthest = xml == null ? 0 : XDocument.Parse(xml).Root.Elements().Select(e => float.Parse(e.Attribute("pos.z").Value)).DefaultIfEmpty(0).Max();
+		XElement[] elements = xml == null ? new XElement[0] : XDocument.Parse(xml).Root.Elements().ToArray();
+		float farthest = elements.Select(e => Number(e, "pos.z")).DefaultIfEmpty(0).Max();
+		GameObject[] prefabs = Prefabs();
+		string[] sceneOwn = { "Star", "Coin", "Clue" };
+
+		// The level's stars and clues are the scene's own objects, there from its load; LoadLevel builds the rest.
+		GameObject pickups = Root("Pickups");
+		foreach (XElement e in elements.Where(e => sceneOwn.Contains(e.Name.LocalName)))
+		{
+			GameObject go = UnityEngine.Object.Instantiate(prefabs.First(p => p.name == e.Name.LocalName), new Vector3(Number(e, "pos.x"), Number(e, "pos.y"), Number(e, "pos.z")), Quaternion.identity);
+			go.name = e.Name.LocalName;
+			go.transform.SetParent(pickups.transform, true);
+			go.transform.localScale = new Vector3(Number(e, "sca.x"), Number(e, "sca.y"), Number(e, "sca.z"));
+			go.transform.eulerAngles = new Vector3(Number(e, "rot.x"), Number(e, "rot.y"), Number(e, "rot.z"));
+		}
 
 		GameObject path = Root("Path");
 		for (int z = 10; z <= farthest + 20; z += 10)
@@ -177,6 +210,7 @@ public static class Scenes
 		Text<Text>("ComingSoonText", Child("ComingSoon", ui.playBtn.gameObject, false));
 		ui.levelLoadButton = LevelButtonPrefab();
 		canvas.AddComponent<FirstTime>().playBtn = Text<Button>("MenuPlayButton", menu);
+		Text<Text>("FPS", canvas).gameObject.AddComponent<FPS>();
 
 		GameObject managers = Root("GameManager");
 		GameManager game = managers.AddComponent<GameManager>();
@@ -197,7 +231,7 @@ public static class Scenes
 		loader.Loader = xml != null;
 		loader.loadingBarUI = slider;
 		loader.levelDataXmlFile = xml == null ? null : new TextAsset(xml);
-		loader.prefabs = Prefabs();
+		loader.prefabs = prefabs.Where(p => !sceneOwn.Contains(p.name)).ToArray();
 
 		GameObject ads = Root("AdManager");
 		ads.AddComponent<MyAdManager>();
@@ -233,8 +267,10 @@ public static class Scenes
 		camera.AddComponent<CameThreeSixty>();
 		camera.AddComponent<CameraFollow>().tapButton = tap;
 
-		Activate(managers, ads, path, player, camera, canvas);
+		Activate(managers, ads, path, pickups, player, camera, canvas);
 	}
+
+	static float Number(XElement e, string attribute) { return float.Parse(e.Attribute(attribute).Value); }
 
 	/// <summary>Level N's scene in the editor: the placed objects, gathered by ReadLevel and written by WriteLevel.</summary>
 	public static void Editor(IEnumerable<(CustomTagClass.CustomTags tag, Vector3 position)> placed)

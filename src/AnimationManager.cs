@@ -115,6 +115,7 @@ public class AnimationManager : MonoBehaviour
 	public void OnRestart()
 	{
 		ResetTriggers();
+		anim.SetBool("LevelC", false);
 		anim.SetBool(runHash, true);
 		anim.SetTrigger(reviveHash);
 		if (HorseAnimationManager.insta != null)

@@ -90,6 +90,8 @@ public class UIManager : MonoBehaviour
 		revivePanel.SetActive(false);
 		adPanel.SetActive(false);
 		numberOfClues = GameObject.FindGameObjectsWithTag("Clue").Length;
+		// A new run has no stars yet; GameManager.Restart sets them back only after the HUD refreshes.
+		GameManager.insta.stars = 0;
 		RefreshHUD();
 	}
 

@@ -6,10 +6,9 @@ public class CompletionTests : World
 {
 	static UIManager UI => UIManager.insta;
 
-	void RunToTheEnd(int totalStars, params string[] elements)
+	void RunToTheEnd(params string[] elements)
 	{
 		Level(1, elements);
-		StarCounter.insta.totalNumberOfStarsInSThis = totalStars;
 		Tap();
 		Assert.True(Host.RunUntil(() => TargetManager.insta.targetFinished, 30f));
 	}
@@ -17,7 +16,7 @@ public class CompletionTests : World
 	[Fact]
 	public void EndOfThePathWithEveryClueCompletesTheLevel()
 	{
-		RunToTheEnd(0, Element("Clue", 0, 15));
+		RunToTheEnd(Element("Clue", 0, 15));
 		Assert.True(TargetManager.insta.fireWorks.isPlaying);
 		Assert.Equal(1, PlayerPrefs.GetInt("Level1"));
 		Assert.Equal(3, PlayerPrefs.GetInt("reviveKeysForLevel"));
@@ -30,7 +29,7 @@ public class CompletionTests : World
 	[Fact]
 	public void ClueLeftBehindLeavesTheLevelNotCompleted()
 	{
-		RunToTheEnd(0, Element("Clue", 1.5f, 15));
+		RunToTheEnd(Element("Clue", 1.5f, 15));
 		Host.Run(2.2f);
 		Assert.Equal("Level Not Completed Need To Collect All Clues", UI.gameOverText.text);
 		Assert.False(TargetManager.insta.fireWorks.isPlaying);
@@ -44,7 +43,7 @@ public class CompletionTests : World
 	[InlineData(4, 5, 3)]
 	public void StarsAreAwardedByTheShareCollected(int collected, int total, int awarded)
 	{
-		RunToTheEnd(total, Enumerable.Range(0, collected).Select(i => Element("Star", 0, 12 + 2 * i)).ToArray());
+		RunToTheEnd(Enumerable.Range(0, total).Select(i => Element("Star", i < collected ? 0 : 1.5f, 12 + 2 * i)).ToArray());
 		for (int s = 1; s <= 3; s++)
 			Assert.Equal(s <= awarded ? 1 : 0, PlayerPrefs.GetInt("Level1star" + s));
 	}

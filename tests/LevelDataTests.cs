@@ -12,8 +12,8 @@ public class LevelDataTests : World
 	[Fact]
 	public void LevelIsBuiltFromItsXmlThenTheTapShows()
 	{
-		File.WriteAllText(Path.Combine(Scenes.dataFolder, "Level1.xml"), "<Level01>" + Element("Star", 0, 15) + Element("Tree", 0, 20)
-			+ "<Clue pos.x=\"1.5\" pos.y=\"1\" pos.z=\"30\" rot.x=\"0\" rot.y=\"90\" rot.z=\"0\" sca.x=\"2\" sca.y=\"1\" sca.z=\"1\" />"
+		File.WriteAllText(Path.Combine(Scenes.dataFolder, "Level1.xml"), "<Level01>" + Element("Pit", 0, 15) + Element("Tree", 0, 20)
+			+ "<Immune pos.x=\"1.5\" pos.y=\"1\" pos.z=\"30\" rot.x=\"0\" rot.y=\"90\" rot.z=\"0\" sca.x=\"2\" sca.y=\"1\" sca.z=\"1\" />"
 			+ Element("Obstacle", -1.5f, 40) + "</Level01>");
 		Host.LoadScene(1);
 		Slider bar = UIManager.insta.GetComponentInChildren<Slider>();
@@ -22,12 +22,12 @@ public class LevelDataTests : World
 		Assert.Equal(new[] { 0, 1 / 3f, 2 / 3f, 1 }, seen.Distinct());
 		Assert.False(bar.transform.parent.gameObject.activeSelf);
 		Assert.True(SoundManager.insta.music.isPlaying);
-		Assert.Equal(new Vector3(0, 0, 15), Spawned("Star").transform.position);
-		Transform clue = Spawned("Clue").transform;
-		Assert.Equal("Clue", clue.name);
-		Assert.Equal(new Vector3(1.5f, 1, 30), clue.position);
-		Assert.Equal(90, clue.eulerAngles.y, 3);
-		Assert.Equal(new Vector3(2, 1, 1), clue.localScale);
+		Assert.Equal(new Vector3(0, 0, 15), Spawned("Pit").transform.position);
+		Transform immune = Spawned("Immune").transform;
+		Assert.Equal("Immune", immune.name);
+		Assert.Equal(new Vector3(1.5f, 1, 30), immune.position);
+		Assert.Equal(90, immune.eulerAngles.y, 3);
+		Assert.Equal(new Vector3(2, 1, 1), immune.localScale);
 		Assert.Equal(new Vector3(-1.5f, 0, 40), Spawned("Obstacle").transform.position);
 		Assert.DoesNotContain(Object.FindObjectsOfType<Transform>(), t => t.name == "Tree");
 	}

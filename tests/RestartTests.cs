@@ -15,7 +15,7 @@ public class RestartTests : World
 	[Fact]
 	public void RestartPutsEveryPartBack()
 	{
-		Level(1, Element("Star", 0, 12), Element("JumpMod", 0, 14), Element("TimeScale", 0, 20));
+		Level(1, Element("Star", 0, 12), Element("Clue", 0, 12.5f), Element("JumpMod", 0, 14), Element("TimeScale", 0, 20));
 		Tap();
 		RunTo(13);
 		Press(KeyCode.D);
@@ -28,8 +28,12 @@ public class RestartTests : World
 		Assert.Equal(1f, Time.timeScale);
 		Assert.False(UI.gameOverPanel.activeSelf);
 		Assert.Equal(0, GameManager.insta.stars);
+		Assert.Equal("0", UI.starText.text);
+		Assert.Equal("1", UI.clueText.text);
+		Assert.False(AnimationManager.insta.anim.GetBool("LevelC"));
 		RunTo(13);
 		Assert.Equal("1", UI.starText.text);
+		Assert.Equal("0", UI.clueText.text);
 	}
 
 	[Fact]

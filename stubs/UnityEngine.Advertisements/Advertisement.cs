@@ -1,5 +1,6 @@
-// Stand-in for Unity's ad service (UnityEngine.Advertisements). No ad is ever ready unless a test makes
-// one ready with MakeReady (the stand-in's own call); Show then hands the callback the result set there.
+// Stand-in for Unity's ad service (UnityEngine.Advertisements). No ad is ever ready unless a test, or the
+// example's `ads` command, makes one ready with MakeReady (the stand-in's own call); Show then hands the
+// callback the result set there.
 using System;
 using System.Collections.Generic;
 
