@@ -86,7 +86,7 @@ public static class Program
 		Watch("Stars", () => ui().starText.text);
 		Watch("Revive keys", () => ui().keyText.text);
 		Watch("Clues left", () => ui().clueText.text);
-		Watch("FPS counter", () => Find<FPS>().GetComponent<Text>().text == "" ? null : Find<FPS>().GetComponent<Text>().text);
+		Watch("FPS counter", () => Find<FPS>().GetComponent<Text>().text is string fps && fps != "" ? fps : null);
 		Watch("Hint", Hints);
 		Watch("Distance", () => GameManager.insta.startGame ? ((int)(Speed.insta.transform.position.z / 10) * 10).ToString() + " m" : null);
 		Watch("Lane", () => LaneAndJumpController.insta.positionStand.ToString());

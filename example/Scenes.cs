@@ -163,7 +163,7 @@ public static class Scenes
 		string file = Path.Combine(dataFolder, Host.scenes[index] + ".xml");
 		string xml = File.Exists(file) ? File.ReadAllText(file) : null;
 		XElement[] elements = xml == null ? new XElement[0] : XDocument.Parse(xml).Root.Elements().ToArray();
-		float farthest = elements.Select(e => Number(e, "pos.z")).DefaultIfEmpty(0).Max();
+		float farthest = elements.Select(e => Vector(e, "pos").z).DefaultIfEmpty(0).Max();
 		GameObject[] prefabs = Prefabs();
 		string[] sceneOwn = { "Star", "Coin", "Clue" };
 
@@ -171,11 +171,11 @@ public static class Scenes
 		GameObject pickups = Root("Pickups");
 		foreach (XElement e in elements.Where(e => sceneOwn.Contains(e.Name.LocalName)))
 		{
-			GameObject go = UnityEngine.Object.Instantiate(prefabs.First(p => p.name == e.Name.LocalName), new Vector3(Number(e, "pos.x"), Number(e, "pos.y"), Number(e, "pos.z")), Quaternion.identity);
+			GameObject go = UnityEngine.Object.Instantiate(prefabs.First(p => p.name == e.Name.LocalName), Vector(e, "pos"), Quaternion.identity);
 			go.name = e.Name.LocalName;
 			go.transform.SetParent(pickups.transform, true);
-			go.transform.localScale = new Vector3(Number(e, "sca.x"), Number(e, "sca.y"), Number(e, "sca.z"));
-			go.transform.eulerAngles = new Vector3(Number(e, "rot.x"), Number(e, "rot.y"), Number(e, "rot.z"));
+			go.transform.localScale = Vector(e, "sca");
+			go.transform.eulerAngles = Vector(e, "rot");
 		}
 
 		GameObject path = Root("Path");
@@ -270,7 +270,11 @@ public static class Scenes
 		Activate(managers, ads, path, pickups, player, camera, canvas);
 	}
 
-	static float Number(XElement e, string attribute) { return float.Parse(e.Attribute(attribute).Value); }
+	/// <summary>A level element's position, rotation or scale, as WriteLevel writes it (pos.x, pos.y, pos.z).</summary>
+	static Vector3 Vector(XElement e, string name)
+	{
+		return new Vector3(float.Parse(e.Attribute(name + ".x").Value), float.Parse(e.Attribute(name + ".y").Value), float.Parse(e.Attribute(name + ".z").Value));
+	}
 
 	/// <summary>Level N's scene in the editor: the placed objects, gathered by ReadLevel and written by WriteLevel.</summary>
 	public static void Editor(IEnumerable<(CustomTagClass.CustomTags tag, Vector3 position)> placed)
