@@ -191,7 +191,7 @@ public static class Program
 				Console.WriteLine("skipped (want Name x y z with a CustomTagClass name): " + line);
 				continue;
 			}
-			placed.Add((tag, new Vector3(float.Parse(f[1]), float.Parse(f[2]), float.Parse(f[3]))));
+			placed.Add((tag, new Vector3(float.Parse(f[1], System.Globalization.CultureInfo.InvariantCulture), float.Parse(f[2], System.Globalization.CultureInfo.InvariantCulture), float.Parse(f[3], System.Globalization.CultureInfo.InvariantCulture))));
 		}
 		Host.buildScene = i => Scenes.Editor(placed);
 		Directory.CreateDirectory(Scenes.dataFolder);

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Xml.Linq;
@@ -273,7 +274,7 @@ public static class Scenes
 	/// <summary>A level element's position, rotation or scale, as WriteLevel writes it (pos.x, pos.y, pos.z).</summary>
 	static Vector3 Vector(XElement e, string name)
 	{
-		return new Vector3(float.Parse(e.Attribute(name + ".x").Value), float.Parse(e.Attribute(name + ".y").Value), float.Parse(e.Attribute(name + ".z").Value));
+		return new Vector3(float.Parse(e.Attribute(name + ".x").Value, CultureInfo.InvariantCulture), float.Parse(e.Attribute(name + ".y").Value, CultureInfo.InvariantCulture), float.Parse(e.Attribute(name + ".z").Value, CultureInfo.InvariantCulture));
 	}
 
 	/// <summary>Level N's scene in the editor: the placed objects, gathered by ReadLevel and written by WriteLevel.</summary>

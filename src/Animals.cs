@@ -168,8 +168,9 @@ public class Animals : MonoBehaviour
 
             }
         }
-        // The sphere trigger fires once for anything that enters. RestartGame turns it back on.
-        GetComponent<SphereCollider>().enabled = false;
+        // The sphere trigger fires once, for the player. RestartGame turns it back on.
+        if (other.tag == "Player")
+            GetComponent<SphereCollider>().enabled = false;
     }
 
     IEnumerator FollowPlayer()
@@ -200,6 +201,7 @@ public class Animals : MonoBehaviour
         StartWalking = false;
         StartRunning = false;
         time = 0;
+        dd = true;
         GetComponent<SphereCollider>().enabled = true;
     }
 }

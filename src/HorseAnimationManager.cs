@@ -127,7 +127,7 @@ public class HorseAnimationManager : MonoBehaviour
 				
 		// This leaves HRun false, unlike OnRestart, which sets it back to true through Run().
 		anim.SetBool(runHash,false);
-		anim.Play(runHash);
+		anim.Play(runStateHash);
 		
 		if(ZoroDeath.insta!=null)
 		{
@@ -148,7 +148,7 @@ public class HorseAnimationManager : MonoBehaviour
 		anim.SetBool(runHash, false);
 		// Run() sets HRun true right after it is cleared, so the horse ends up running.
 		Run();
-		anim.Play(runHash);
+		anim.Play(runStateHash);
 		
 		if(ZoroDeath.insta!=null)
 		{

@@ -24,6 +24,7 @@ public class LevelManager : MonoBehaviour {
 	[HideInInspector]
 	public int unlockAllLevels = 1;
 	GameObject childPly;
+	GameObject specialListCopy;
 	string levelNotCompleted = "Level Not Completed Need To Collect All Clues";
 	string levelCompleted = "Level Completed";
 	string GameState;
@@ -182,6 +183,8 @@ public class LevelManager : MonoBehaviour {
 		levelNumber = lvlNmbr;
 		SetValueForFromTil(levelNumber);
 			UIManager.insta.ListToDisplay.text = string.Empty;
+			if(specialListCopy != null)
+				Destroy(specialListCopy);
 			from = from;
 			while(from<til){
 				int j = 1;
@@ -195,6 +198,7 @@ public class LevelManager : MonoBehaviour {
 					g.transform.localScale = UIManager.insta.ListToDisplay.gameObject.transform.localScale;
 					g.transform.parent = UIManager.insta.ListToDisplay.gameObject.transform.parent.gameObject.transform;
 					g.GetComponent<Text>().text = "hello";
+					specialListCopy = g;
 				}else{
 					UIManager.insta.ListToDisplay.fontSize = 28;
 					UIManager.insta.ListToDisplay.gameObject.transform.GetChild(0).gameObject.SetActive(false);

@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Collections;
 using System.Xml;
+using System.Globalization;
 using UnityEngine.UI;
 using DigitalRuby.SoundManagerNamespace;
 using System.Collections.Generic;
@@ -66,15 +67,15 @@ public class LoadLevel : MonoBehaviour {
 			// again.
 			objects  = xmlDoc.GetElementsByTagName(pgo.name);
 			foreach(XmlNode obj in objects){
-				float xPos	= float.Parse (obj.Attributes["pos.x"].Value);
-				float yPos 	= float.Parse (obj.Attributes["pos.y"].Value);
-				float zPos 	= float.Parse (obj.Attributes["pos.z"].Value);
-				float xRot 	= float.Parse (obj.Attributes["rot.x"].Value);
-				float yRot	= float.Parse (obj.Attributes["rot.y"].Value);
-				float zRot 	= float.Parse (obj.Attributes["rot.z"].Value);
-				float xScal = float.Parse (obj.Attributes["sca.x"].Value);
-				float yScal = float.Parse (obj.Attributes["sca.y"].Value);
-				float zScal = float.Parse(obj.Attributes["sca.z"].Value);
+				float xPos	= float.Parse (obj.Attributes["pos.x"].Value, CultureInfo.InvariantCulture);
+				float yPos 	= float.Parse (obj.Attributes["pos.y"].Value, CultureInfo.InvariantCulture);
+				float zPos 	= float.Parse (obj.Attributes["pos.z"].Value, CultureInfo.InvariantCulture);
+				float xRot 	= float.Parse (obj.Attributes["rot.x"].Value, CultureInfo.InvariantCulture);
+				float yRot	= float.Parse (obj.Attributes["rot.y"].Value, CultureInfo.InvariantCulture);
+				float zRot 	= float.Parse (obj.Attributes["rot.z"].Value, CultureInfo.InvariantCulture);
+				float xScal = float.Parse (obj.Attributes["sca.x"].Value, CultureInfo.InvariantCulture);
+				float yScal = float.Parse (obj.Attributes["sca.y"].Value, CultureInfo.InvariantCulture);
+				float zScal = float.Parse(obj.Attributes["sca.z"].Value, CultureInfo.InvariantCulture);
 				Vector3 pos = new Vector3(xPos,yPos,zPos);
 				Vector3 rot = new Vector3(xRot,yRot,zRot);
 				Vector3 scal = new Vector3(xScal,yScal,zScal);

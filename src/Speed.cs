@@ -16,6 +16,7 @@ public class Speed : MonoBehaviour
 	private float height;
 	private float miniDist;
 	private float flyTime;
+	private float startXPosY;
 	private Vector3 playersSpeedPos; 
 	private Quaternion playersSpeedRot;
 	[HideInInspector]
@@ -167,13 +168,15 @@ public class Speed : MonoBehaviour
 
     /// <summary>
     /// Rises for 1.5 s toward the start height plus flyHeight, holds for flyTime seconds, then
-    /// sinks for 1.5 s back to the start height. isJumping stays true the whole time.
+    /// sinks for 1.5 s back to the start height. isJumping stays true the whole time. A flight
+    /// picked up while already flying keeps the first one's start height.
     /// </summary>
     IEnumerator CancelFly()
 	{
+		if(!AnimationManager.insta.anim.GetBool("Fly"))
+			startXPosY = transform.position.y;
 		AnimationManager.insta.anim.SetBool("Fly", true);
 		LaneAndJumpController.insta.isJumping = true;
-		float startXPosY = transform.position.y;
 		float goToSky = 1.5f;
 		float backTOGround = 1.5f;
 		while(goToSky >= 0)
@@ -206,9 +209,7 @@ public class Speed : MonoBehaviour
 		if (transform.position.y < newPos)
 		{
 			StartCoroutine("SetOnGroundUP");
-			if(LaneAndJumpController.insta.isJumping)
-				StartCoroutine("SetOnGroundUP");
-			else
+			if(!LaneAndJumpController.insta.isJumping)
 				if (!ReadVariables.insta.gameVar.health.doNotKillPlayer)
 					Health.insta.ReviveOption(false);
 		}

@@ -20,9 +20,10 @@ public class TargetManager : MonoBehaviour {
 		try
 		{
 		   // Inactive waypoints are detached from the path, so childCount and points cover only
-		   // the active ones.
-		   foreach(Transform child in path)
+		   // the active ones. The walk goes from the last child so a detach shifts none still to come.
+		   for(int k = path.childCount - 1; k >= 0; k--)
 		   {
+			  Transform child = path.GetChild(k);
 			  if(!child.gameObject.activeSelf)
 			  {
 					print(child.name);
@@ -33,7 +34,8 @@ public class TargetManager : MonoBehaviour {
 		}
 		catch(UnassignedReferenceException)
 		{
-			// Without a path, points stays null and Start copies nothing.
+			// Without a path, points is empty and Start copies nothing.
+			points = new Vector3[0];
 			isPathAsigned = false;
 		}
 		if(fireWorks != null)

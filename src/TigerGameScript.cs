@@ -156,8 +156,9 @@ public class TigerGameScript : MonoBehaviour {
 			if(other.tag == "Player")
 			   PlayAnim();
 		}
-		// The trigger fires only once per run. RestartGame re-enables it.
-		GetComponent<SphereCollider>().enabled = false;
+		// The trigger fires only once per run, for the player. RestartGame re-enables it.
+		if(other.tag == "Player")
+			GetComponent<SphereCollider>().enabled = false;
 	}
 	/// <summary>
 	/// Checks about every frame until the player is within jumpDistance, then jumps. After 0.8 s it
@@ -189,6 +190,7 @@ public class TigerGameScript : MonoBehaviour {
 		startTimer = false;
 		StartWalking = false;
 		StartRunning = false;
+		jump = false;
 		time = 0;
 		StopAllCoroutines();
 		dd = true;

@@ -230,10 +230,10 @@ public class Tutorial : MonoBehaviour
         {
             directInput = Tutorial.DirectionInput.Null;
         }
-        // Storing the pointer every frame makes the next check measure movement since the last
-        // frame, not since the press. A swipe counts only if the pointer covers more than 40
-        // pixels between two frames.
-        currentPos = Input.mousePosition;
+        // The pointer is stored only while no swipe is armed, so an armed swipe is measured from
+        // the press: it counts once the pointer is more than 40 pixels from there.
+        if (activeInput == false)
+            currentPos = Input.mousePosition;
     }
     public void KeyInput()
     {

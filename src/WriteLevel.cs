@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Xml;
+using System.Globalization;
 
 public class WriteLevel : MonoBehaviour {
 
@@ -29,22 +30,21 @@ public class WriteLevel : MonoBehaviour {
 		print ("Total number of objects written: "+ReadLevel.insta.objectList.Count);
 		foreach(Items i in ReadLevel.insta.objectList){ // write in writer x,y,z //start of object
 			writer.WriteStartElement(i.Name);
-			// Numbers are written with the current culture, and LoadLevel parses them the same
-			// way, so both must share one culture.
-			writer.WriteAttributeString("pos.x",i.Position.x+"");
-			writer.WriteAttributeString("pos.y",i.Position.y+"");
-			writer.WriteAttributeString("pos.z",i.Position.z+"");
-			writer.WriteAttributeString("rot.x",i.Rotation.x+"");
-			writer.WriteAttributeString("rot.y",i.Rotation.y+"");
-			writer.WriteAttributeString("rot.z",i.Rotation.z+"");
-			writer.WriteAttributeString("sca.x",i.Scale.x+"");
-			writer.WriteAttributeString("sca.y",i.Scale.y+"");
-			writer.WriteAttributeString("sca.z",i.Scale.z+"");
+			// Numbers are written with a dot whatever the culture, as LoadLevel parses them.
+			writer.WriteAttributeString("pos.x",i.Position.x.ToString(CultureInfo.InvariantCulture));
+			writer.WriteAttributeString("pos.y",i.Position.y.ToString(CultureInfo.InvariantCulture));
+			writer.WriteAttributeString("pos.z",i.Position.z.ToString(CultureInfo.InvariantCulture));
+			writer.WriteAttributeString("rot.x",i.Rotation.x.ToString(CultureInfo.InvariantCulture));
+			writer.WriteAttributeString("rot.y",i.Rotation.y.ToString(CultureInfo.InvariantCulture));
+			writer.WriteAttributeString("rot.z",i.Rotation.z.ToString(CultureInfo.InvariantCulture));
+			writer.WriteAttributeString("sca.x",i.Scale.x.ToString(CultureInfo.InvariantCulture));
+			writer.WriteAttributeString("sca.y",i.Scale.y.ToString(CultureInfo.InvariantCulture));
+			writer.WriteAttributeString("sca.z",i.Scale.z.ToString(CultureInfo.InvariantCulture));
 			writer.WriteEndElement();
 		}
 		writer.WriteEndElement(); // end of </Level01>
-		// The writer is flushed but never closed.
 		writer.Flush();
+		writer.Close();
 		print ("Xml Generated");
 	}
 }

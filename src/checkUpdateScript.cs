@@ -48,8 +48,7 @@ public class checkUpdateScript : MonoBehaviour
         // failure on the saved string throws here.
         if (System.DateTime.Parse(PlayerPrefs.GetString("lastUpdateCheckDateTime", "2016-10-10")).AddHours(hoursBetweenChecks) > System.DateTime.Now)
         {
-            // Execution continues after this, so the store check still runs even inside the
-            // waiting window.
+            // Inside the waiting window the store is not asked again.
             goToGameScene();
         }
         someProblemGoAhead = false;
@@ -57,7 +56,8 @@ public class checkUpdateScript : MonoBehaviour
         hideUpdatePopup();
         appBundleId = version.bundleid;
         currentVersion = version.bundleversion;
-        getStoreVersion();
+        if (!loadNow)
+            getStoreVersion();
 
     }
 
@@ -89,8 +89,7 @@ public class checkUpdateScript : MonoBehaviour
         }
         else
         {
-            // On a failed match the default "1.0.0" is still compared, and the game is allowed to
-            // load either way.
+            // On a failed match the game is allowed to load without a compare.
             someProblemGoAhead = true;
         }
 
@@ -142,6 +141,8 @@ public class checkUpdateScript : MonoBehaviour
             if (someProblemGoAhead)
             {
                 goToGameScene();
+                checkNowBool = false;
+                return;
             }
             string[] currVer = currentVersion.Split('.');
             string[] storeVer = storeVersion.Split('.');
@@ -152,10 +153,10 @@ public class checkUpdateScript : MonoBehaviour
 
             for (int i = 0; i < 3; i++)
             {
-                // Missing parts count as 0, so "2.1" compares as 2.1.0; a non-numeric part makes
-                // int.Parse throw.
+                // Missing parts count as 0, so "2.1" compares as 2.1.0; a non-numeric store part
+                // counts as 0 too.
                 currVerInt[i] = currVer.Length - 1 < i ? 0 : int.Parse(currVer[i]);
-                storeVerInt[i] = storeVer.Length - 1 < i ? 0 : int.Parse(storeVer[i]);
+                if (storeVer.Length > i) int.TryParse(storeVer[i], out storeVerInt[i]);
             }
 
 

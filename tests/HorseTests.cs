@@ -47,5 +47,6 @@ public class HorseTests : World
 		Both(false, "Death", "HDeath");
 		Both(true, "Revived", "HRevived");
 		Both(true, "Run", "HRun");
+		Assert.Equal(HorseAnimationManager.insta.runStateHash, Horse.GetCurrentAnimatorStateInfo(0).fullPathHash);
 	}
 }

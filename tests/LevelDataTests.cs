@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using UnityEngine;
@@ -15,6 +16,7 @@ public class LevelDataTests : World
 		File.WriteAllText(Path.Combine(Scenes.dataFolder, "Level1.xml"), "<Level01>" + Element("Pit", 0, 15) + Element("Tree", 0, 20)
 			+ "<Immune pos.x=\"1.5\" pos.y=\"1\" pos.z=\"30\" rot.x=\"0\" rot.y=\"90\" rot.z=\"0\" sca.x=\"2\" sca.y=\"1\" sca.z=\"1\" />"
 			+ Element("Obstacle", -1.5f, 40) + "</Level01>");
+		CultureInfo.CurrentCulture = new CultureInfo("de-DE");
 		Host.LoadScene(1);
 		Slider bar = UIManager.insta.GetComponentInChildren<Slider>();
 		var seen = new List<float>();
@@ -37,6 +39,7 @@ public class LevelDataTests : World
 	{
 		string cwd = Directory.GetCurrentDirectory();
 		Directory.SetCurrentDirectory(folder);
+		CultureInfo.CurrentCulture = new CultureInfo("de-DE");
 		try
 		{
 			Host.buildScene = i => Scenes.Editor(new[] { (CustomTagClass.CustomTags.Coin, new Vector3(0, 0, 12)), (CustomTagClass.CustomTags.Obstacle, new Vector3(-1.5f, 0, 25)) });

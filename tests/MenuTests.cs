@@ -71,7 +71,9 @@ public class MenuTests : World
 	{
 		Menu();
 		Click(Button(level).gameObject);
+		Click(Button(level).gameObject);
 		Text list = UIManager.insta.ListToDisplay;
+		Assert.Equal(fontSize == 46 ? 2 : 1, list.transform.parent.childCount);
 		Assert.StartsWith(first, list.text);
 		Assert.Equal(count, list.text.Split(" No. ").Length - 1);
 		Assert.Equal(fontSize, list.fontSize);

@@ -55,6 +55,17 @@ public class PickupTests : World
 	}
 
 	[Fact]
+	public void FlightPickedUpInTheAirRisesNoHigherThanTheFlyHeight()
+	{
+		Level(1, Element("Fly", 0, 10), Element("Fly", 0, 14, 2f), Element("Star", 0, 300));
+		Tap();
+		float peak = 0;
+		Transform player = Speed.insta.transform;
+		Assert.True(Host.RunUntil(() => { peak = System.Math.Max(peak, player.position.y); return player.position.z > 14 && !LaneAndJumpController.insta.isJumping; }, 15f));
+		Assert.InRange(peak, 2f, ReadVariables.insta.gameVar.flyHeight);
+	}
+
+	[Fact]
 	public void ZonesSlowAndRestoreTimeAndDropObjects()
 	{
 		Level(1, Element("TimeScale", 0, 10), Element("FallObject", 0, 15), Element("FallObject", 1.5f, 15), Element("TimeNormalize", 0, 20));

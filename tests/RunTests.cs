@@ -27,6 +27,21 @@ public class RunTests : World
 		Assert.False(AnimationManager.insta.anim.GetBool("Run"));
 	}
 
+	[Fact]
+	public void InactiveWaypointsSideBySideAreBothLeftOut()
+	{
+		Level(1, Element("Star", 0, 40));
+		Transform path = TargetManager.insta.path;
+		path.GetChild(1).gameObject.SetActive(false);
+		path.GetChild(2).gameObject.SetActive(false);
+		GameObject go = Scenes.Root("Targets");
+		TargetManager targets = go.AddComponent<TargetManager>();
+		targets.path = path;
+		go.SetActive(true);
+		Host.Step();
+		Assert.Equal(new[] { 10f, 40, 50, 60 }, path.Cast<Transform>().Select(t => t.position.z));
+	}
+
 	[Theory]
 	[InlineData(SetTurnMod.TurnState.Grow, 18, 23)]
 	[InlineData(SetTurnMod.TurnState.Shrink, 6, 10)]

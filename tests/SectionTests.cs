@@ -90,6 +90,38 @@ public class SectionTests : World
 	}
 
 	[Fact]
+	public void TigerRestartedDuringItsJumpStaysAtItsSpot()
+	{
+		Level(1, Element("Star", 3, 60));
+		TigerGameScript tiger = Animal<TigerGameScript>();
+		tiger.tiger = tiger.takeJumpWenCloseToPlayer = true;
+		tiger.player = Speed.insta.gameObject;
+		tiger.speed = 2;
+		Assert.True(Triggered(Play(tiger), "Jump"));
+		GameManager.insta.Restart();
+		tiger.RestartGame();
+		Host.Run(0.5f);
+		Assert.Equal(spot, tiger.transform.position);
+	}
+
+	[Fact]
+	public void AnimalTigerJumpsAgainAfterARestart()
+	{
+		Level(1, Element("Star", 3, 60));
+		Animals tiger = Animal<Animals>();
+		tiger.tiger = tiger.takeJumpWenCloseToPlayer = true;
+		tiger.player = Speed.insta.gameObject;
+		tiger.disableInSec = 10;
+		Animator anim = Play(tiger);
+		Assert.True(Triggered(anim, "Jump"));
+		GameManager.insta.Restart();
+		tiger.RestartGame();
+		anim.ResetTrigger("Jump");
+		RunTo(25);
+		Assert.True(Triggered(anim, "Jump"));
+	}
+
+	[Fact]
 	public void ElephantWalksOnThePlayerHidesInTimeAndRestarts()
 	{
 		Level(1, Element("Star", 3, 60));

@@ -38,6 +38,7 @@ public class SplashTests : World
 	[InlineData("1.0.0", false)]
 	[InlineData("1.0.1", true)]
 	[InlineData("2", true)]
+	[InlineData("Varieswithdevice", false)]
 	public void PopupShowsOnlyWhenTheStoreIsNewer(string storeVersion, bool shown)
 	{
 		Splash();

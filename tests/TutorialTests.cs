@@ -37,6 +37,20 @@ public class TutorialTests : World
 		Assert.Equal(1f, Time.timeScale);
 	}
 
+	[Fact]
+	public void UpHintClearsOnASwipeOfSmallSteps()
+	{
+		HintZone(Tutorial.GestureType.SwipeUp, Element("TimeScale", 0, 15));
+		RunTo(15);
+		Host.MouseButton(0, true);
+		for (int y = 0; y <= 60; y += 10)
+		{
+			Host.MouseAt(new Vector3(100, 100 + y, 0));
+			Host.Step();
+		}
+		Assert.True(Triggered(blink, "OffBlink"));
+	}
+
 	[Theory]
 	[InlineData(false)]
 	[InlineData(true)]

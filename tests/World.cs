@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using UnityEngine;
@@ -13,6 +14,7 @@ using Xunit;
 public abstract class World : IDisposable
 {
 	protected readonly string folder = Path.Combine(Path.GetTempPath(), "runner-tests-" + Guid.NewGuid().ToString("N"));
+	readonly CultureInfo culture = CultureInfo.CurrentCulture;
 
 	protected World()
 	{
@@ -28,6 +30,7 @@ public abstract class World : IDisposable
 	public void Dispose()
 	{
 		Host.Reset();
+		CultureInfo.CurrentCulture = culture;
 		Directory.Delete(folder, true);
 	}
 
