@@ -72,8 +72,10 @@ public class SectionTests : World
 		Assert.False(star.activeSelf || parts[0].activeSelf || parts[1].activeSelf || parts[2].activeSelf || parts[3].activeSelf);
 	}
 
-	[Fact]
-	public void TigerTurnsOnThePlayerJumpsThenRuns()
+	[Theory]
+	[InlineData(false)]
+	[InlineData(true)]
+	public void TigerTurnsOnThePlayerJumpsThenRunsUnlessRestarted(bool restart)
 	{
 		Level(1, Element("Star", 3, 60));
 		TigerGameScript tiger = Animal<TigerGameScript>();
@@ -84,24 +86,15 @@ public class SectionTests : World
 		Animator anim = Play(tiger);
 		Assert.True(Triggered(anim, "Roar") && Triggered(anim, "Jump") && !Triggered(anim, "Run"));
 		Assert.False(tiger.GetComponent<SphereCollider>().enabled);
+		if (restart)
+		{
+			GameManager.insta.Restart();
+			tiger.RestartGame();
+		}
 		Host.Run(0.9f);
-		Assert.True(Triggered(anim, "Run"));
-		Assert.True(tiger.transform.position.x < 4);
-	}
-
-	[Fact]
-	public void TigerRestartedDuringItsJumpStaysAtItsSpot()
-	{
-		Level(1, Element("Star", 3, 60));
-		TigerGameScript tiger = Animal<TigerGameScript>();
-		tiger.tiger = tiger.takeJumpWenCloseToPlayer = true;
-		tiger.player = Speed.insta.gameObject;
-		tiger.speed = 2;
-		Assert.True(Triggered(Play(tiger), "Jump"));
-		GameManager.insta.Restart();
-		tiger.RestartGame();
-		Host.Run(0.5f);
-		Assert.Equal(spot, tiger.transform.position);
+		Assert.Equal(!restart, Triggered(anim, "Run"));
+		if (restart) Assert.Equal(spot, tiger.transform.position);
+		else Assert.True(tiger.transform.position.x < 4);
 	}
 
 	[Fact]
