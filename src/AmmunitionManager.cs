@@ -11,7 +11,7 @@ public class AmmunitionManager : MonoBehaviour
 	{
 		for (int i = 0; i < bulletVar.loadedBullets; i++)
 		{
-			GameObject bullet = Instantiate(bulletVar.bullet, transform.position, Quaternion.identity) as GameObject;
+			GameObject bullet = Instantiate(bulletVar.bullet, transform.position, Quaternion.identity);
 			bullet.transform.parent = transform;
 			bullet.SetActive(false);
 			pool.Add(bullet);

@@ -62,7 +62,7 @@ public class LaneAndJumpController : MonoBehaviour
 		// Kept for OnRestart, which snaps back to it.
 		playerPos = transform.localPosition;
 		tempLaneDistance = ReadVariables.insta.gameVar.laneDistance;
-		swipeLogic = (InputManager)transform.GetComponent(typeof(InputManager));  
+		swipeLogic = GetComponent<InputManager>();  
 	}
 
 	void Update()

@@ -61,11 +61,11 @@ public class LevelManager : MonoBehaviour {
 		int i=0;
 		foreach(Level level in levelList){
 			i++;
-			GameObject levelButtonPrefab = Instantiate(UIManager.insta.levelLoadButton) as GameObject;
+			GameObject levelButtonPrefab = Instantiate(UIManager.insta.levelLoadButton);
 			LevelButton lbtn = levelButtonPrefab.GetComponentInChildren<LevelButton>();
 			lbtn.name = "Button "+i.ToString();
 			lbtn.levelNumber = i;
-			lbtn.isInteractable = level.isLocked? false:true;
+			lbtn.isInteractable = !level.isLocked;
 			lbtn.levelName = level.levelName;
 			lbtn.srText.text = i.ToString();
 			lbtn.GetComponent<Animator>().enabled = false;
@@ -194,7 +194,7 @@ public class LevelManager : MonoBehaviour {
 					UIManager.insta.ListToDisplay.fontSize = 46;
 					UIManager.insta.ListToDisplay.text += movie[from]+" No. "+j.ToString("00");
 					UIManager.insta.ListToDisplay.gameObject.transform.GetChild(0).gameObject.SetActive(true);
-					GameObject g = Instantiate(UIManager.insta.ListToDisplay.gameObject,UIManager.insta.ListToDisplay.gameObject.transform.position, Quaternion.identity) as GameObject;
+					GameObject g = Instantiate(UIManager.insta.ListToDisplay.gameObject,UIManager.insta.ListToDisplay.gameObject.transform.position, Quaternion.identity);
 					g.transform.localScale = UIManager.insta.ListToDisplay.gameObject.transform.localScale;
 					g.transform.parent = UIManager.insta.ListToDisplay.gameObject.transform.parent.gameObject.transform;
 					g.GetComponent<Text>().text = "hello";
@@ -512,7 +512,7 @@ public class LevelManager : MonoBehaviour {
 		}
 	}
 	public bool IsLevelCompleted(){
-		return GameState == levelCompleted? true :false;
+		return GameState == levelCompleted;
 	}
 	void LevelCompleted(){
 		UIManager.insta.GameOverScreen(GameState);

@@ -81,7 +81,7 @@ public class LoadLevel : MonoBehaviour {
 				Vector3 scal = new Vector3(xScal,yScal,zScal);
 				// Rotation is applied after spawning, as Euler angles in degrees, matching what
 				// WriteLevel saves.
-				GameObject g = Instantiate(pgo,pos,Quaternion.identity) as GameObject;
+				GameObject g = Instantiate(pgo,pos,Quaternion.identity);
 				// The spawned copy drops its CustomTagClass so ReadLevel does not count it as a
 				// placed editor object.
 				if(g.GetComponent<CustomTagClass>() !=null && g.GetComponent<CustomTagClass>().enabled){
@@ -97,7 +97,7 @@ public class LoadLevel : MonoBehaviour {
 				}
 			// The bar moves once per prefab, not once per object. For example, 30 of 120 objects
 			// gives 0.25.
-			loadingBarUI.value = (float)numberOfObjs/(float)maxObjs;
+			loadingBarUI.value = (float)numberOfObjs/maxObjs;
 			yield return new WaitForSeconds(0.01f);	
 			
 		}

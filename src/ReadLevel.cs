@@ -18,7 +18,7 @@ public class ReadLevel : MonoBehaviour {
 		FindAllCustomTags();
 	}
 	void FindAllCustomTags() {
-		arrayOfCustTag = FindObjectsOfType<CustomTagClass>() as CustomTagClass[];
+		arrayOfCustTag = FindObjectsOfType<CustomTagClass>();
 		foreach(CustomTagClass c in arrayOfCustTag){
 			ObjectListDynamic(c.gameObject, c.TagThis.ToString());
 			print (c.TagThis);
