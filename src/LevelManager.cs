@@ -185,10 +185,8 @@ public class LevelManager : MonoBehaviour {
 			UIManager.insta.ListToDisplay.text = string.Empty;
 			if(specialListCopy != null)
 				Destroy(specialListCopy);
-			from = from;
 			while(from<til){
-				int j = 1;
-				j += from;
+				int j = from + 1;
 				if(isThisSpacial){
 					UIManager.insta.ListToDisplay.alignment = TextAnchor.MiddleCenter;
 					UIManager.insta.ListToDisplay.fontSize = 46;

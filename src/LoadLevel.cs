@@ -33,7 +33,6 @@ public class LoadLevel : MonoBehaviour {
 		if(Loader)
 		{
 			count=0;
-			int b = UnityEngine.Application.loadedLevel;
 			xmlDoc = new XmlDocument();
 			xmlDoc.LoadXml(levelDataXmlFile.text);
 			// Counts must be taken before loading starts, since maxObjs is the divisor for the
@@ -60,7 +59,6 @@ public class LoadLevel : MonoBehaviour {
 	/// <returns>The loading.</returns>
 	IEnumerator StartLoading()
 	{
-		float timeWaited = 0f;
 		foreach(GameObject pgo in prefabs)
 		{
 			// The lookup is by element name, so for every pgo the whole document is searched
@@ -93,7 +91,6 @@ public class LoadLevel : MonoBehaviour {
 				numberOfObjs ++;
 				if(debugMode && !SoundManager.insta.finalBuild)
 				print(g.name);
-				timeWaited += 0.001f;
 				}
 			// The bar moves once per prefab, not once per object. For example, 30 of 120 objects
 			// gives 0.25.

@@ -1,9 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 using System.Collections;
-using System.Reflection;
-using System.Diagnostics;
-using System.CodeDom.Compiler;
 /// <summary>
 /// Moves the player along the TargetManager waypoints at gameVar.speed and raises that speed once a
 /// second. It also runs flying, ground-height changes and the push back after a hit.
@@ -53,7 +50,7 @@ public class Speed : MonoBehaviour
 		playersSpeedRot = transform.rotation;
 		if (TargetManager.insta == null)
 		{
-			UnityEngine.Debug.LogError("Target Manager Missing");
+			Debug.LogError("Target Manager Missing");
 		}
 		// The delay lets TargetManager.Start copy the waypoint positions first. A call in the same
 		// frame could read points that are not filled yet.

@@ -71,7 +71,7 @@ public class SplashScreen : MonoBehaviour {
 		while(tim > 0.05f)
 		{
 			tim -= Time.deltaTime;
-			img.color = UnityEngine.Color.Lerp(img.color, new UnityEngine.Color(1f, 1f, 1f, 1f), Time.deltaTime * 2f);
+			img.color = Color.Lerp(img.color, new Color(1f, 1f, 1f, 1f), Time.deltaTime * 2f);
 			yield return 0;
 		}
 		yield return new WaitForSeconds(waitTimer);
@@ -79,7 +79,7 @@ public class SplashScreen : MonoBehaviour {
 		{
 			waitTimer = 0f;
 			dd -= Time.deltaTime;
-			img.color = UnityEngine.Color.Lerp(img.color, new UnityEngine.Color(0f, 0f, 0f, 0.2f), Time.deltaTime * 1f);
+			img.color = Color.Lerp(img.color, new Color(0f, 0f, 0f, 0.2f), Time.deltaTime * 1f);
 			yield return 0;
 		}
 		Splacdone = true;
