@@ -70,7 +70,7 @@ public class KeyManager : MonoBehaviour
 		// A refill happens only when lives are below 2. Example: 0 lives and 5 keys fill both
 		// slots and leave 3 keys. With 0 lives and 1 key, the rider gets 1 life and 0 keys. With
 		// no keys, the second branch adds nothing but still spends k.
-		if(k>0 && ReadVariables.insta.gameVar.health.reviveKeysForLevel < 2)
+		if(k>0 && ReadVariables.insta.gameVar.health.reviveKeysForLevel < maxSlotForLife)
 		{	
 			emptySlotForLife = maxSlotForLife - ReadVariables.insta.gameVar.health.reviveKeysForLevel;
 			if(ReadVariables.insta.gameVar.health.allReviveKeys >= emptySlotForLife)

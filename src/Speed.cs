@@ -78,7 +78,7 @@ public class Speed : MonoBehaviour
 		// Speed only grows while the game runs, the player is alive and speed is non-zero, so a
 		// StopPlayer halt stays at zero. Until then tempTime keeps counting, so the increase fires
 		// on the first frame it is allowed.
-		if(tempTime > 1f)
+		if(tempTime > increaseTime)
 		{
 			if(GameManager.insta.startGame && !ReadVariables.insta.gameVar.health.dead && ReadVariables.insta.gameVar.speed !=0f)
 			{
