@@ -31,7 +31,7 @@ public class Animals : MonoBehaviour
     Vector3 finalRotation;
     Transform tempTrans;
     Vector3 myPos;
-    bool dd = true;
+    bool waitingToJump = true;
     // Use this for initialization
     void Awake()
     {
@@ -178,12 +178,12 @@ public class Animals : MonoBehaviour
         print("Follow");
         // Checks every 0.02 s until the player is within jumpDistance, then jumps once and stops
         // checking.
-        while (dd)
+        while (waitingToJump)
         {
             if(Vector3.Distance(transform.position,player.transform.position)< jumpDistance)
             {
                 Jump();
-                dd = false;
+                waitingToJump = false;
             }
             yield return new WaitForSeconds(0.02f);
         }
@@ -201,7 +201,7 @@ public class Animals : MonoBehaviour
         StartWalking = false;
         StartRunning = false;
         time = 0;
-        dd = true;
+        waitingToJump = true;
         GetComponent<SphereCollider>().enabled = true;
     }
 }

@@ -37,7 +37,7 @@ public class TigerGameScript : MonoBehaviour {
 	Transform tempTrans;
 
 	float miniDist = 2.8f;
-	bool dd = true;
+	bool waitingToJump = true;
 	void Awake()
 	{
 		anim = GetComponent<Animator>();
@@ -162,17 +162,17 @@ public class TigerGameScript : MonoBehaviour {
 	}
 	/// <summary>
 	/// Checks about every frame until the player is within jumpDistance, then jumps. After 0.8 s it
-	/// switches to running. dd ends the loop and is reset by RestartGame.
+	/// switches to running. waitingToJump ends the loop and is reset by RestartGame.
 	/// </summary>
 	IEnumerator FollowPlayer()
 	{
 
-		while(dd)
+		while(waitingToJump)
 		{
 			if(	Vector3.Distance(transform.position,  player.transform.position) < jumpDistance)
 				{
 					Jump();
-					dd = false;
+					waitingToJump = false;
 				}
 			yield return new WaitForSeconds(0.01f);
 		}
@@ -193,7 +193,7 @@ public class TigerGameScript : MonoBehaviour {
 		jump = false;
 		time = 0;
 		StopAllCoroutines();
-		dd = true;
+		waitingToJump = true;
 		GetComponent<SphereCollider>().enabled = true;
 	}
 }
