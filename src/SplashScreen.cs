@@ -66,19 +66,19 @@ public class SplashScreen : MonoBehaviour {
 	/// </summary>
 	IEnumerator Splash()
 	{
-		float tim = 0.9f;
-		float dd = 0.9f;
-		while(tim > 0.05f)
+		float fadeInTime = 0.9f;
+		float fadeOutTime = 0.9f;
+		while(fadeInTime > 0.05f)
 		{
-			tim -= Time.deltaTime;
+			fadeInTime -= Time.deltaTime;
 			img.color = Color.Lerp(img.color, new Color(1f, 1f, 1f, 1f), Time.deltaTime * 2f);
 			yield return 0;
 		}
 		yield return new WaitForSeconds(waitTimer);
-		while(dd > 0f)
+		while(fadeOutTime > 0f)
 		{
 			waitTimer = 0f;
-			dd -= Time.deltaTime;
+			fadeOutTime -= Time.deltaTime;
 			img.color = Color.Lerp(img.color, new Color(0f, 0f, 0f, 0.2f), Time.deltaTime * 1f);
 			yield return 0;
 		}
