@@ -10,7 +10,7 @@ public class EnemyShooter : MonoBehaviour
 
     Animator anim;
 
-    int i;
+    int arrowsShot;
     // Use this for initialization
     void Awake()
     {
@@ -41,10 +41,10 @@ public class EnemyShooter : MonoBehaviour
 
         tempArrow.SetActive(true);
         // After numberofArrows shots the Shoot flag is cleared and the count starts again.
-        i++;
-        if (i == numberofArrows)
+        arrowsShot++;
+        if (arrowsShot == numberofArrows)
         {
-            i = 0;
+            arrowsShot = 0;
             anim.SetBool("Shoot", false);
         }
 

@@ -13,7 +13,7 @@ public class FinalPlayPanelScript : MonoBehaviour , IPointerClickHandler
     int starsYouNeed;
 
     [HideInInspector]
-    int i = 1;//so that the stars needed are multiplied by value of i
+    int starsNeededMultiplier = 1;
 
     void Start()
     {
@@ -29,7 +29,7 @@ public class FinalPlayPanelScript : MonoBehaviour , IPointerClickHandler
         // needs 16000 and 13 needs 32000. Other level numbers are left as they are.
         if (levelNumber == 10)
         {
-            if (ReadVariables.insta.gameVar.health.allStarsTillNow >= 2000 * i)
+            if (ReadVariables.insta.gameVar.health.allStarsTillNow >= 2000 * starsNeededMultiplier)
             {
                 lb.srText.text = lb.levelNumber.ToString();
                 lb.isInteractable = true;
@@ -47,7 +47,7 @@ public class FinalPlayPanelScript : MonoBehaviour , IPointerClickHandler
         
         if (levelNumber == 8)
         {
-            if (ReadVariables.insta.gameVar.health.allStarsTillNow >= 4000 * i)
+            if (ReadVariables.insta.gameVar.health.allStarsTillNow >= 4000 * starsNeededMultiplier)
             {
                 lb.srText.text = lb.levelNumber.ToString();
                 lb.isInteractable = true;
@@ -61,7 +61,7 @@ public class FinalPlayPanelScript : MonoBehaviour , IPointerClickHandler
         }
         if (levelNumber == 11)
         {
-            if (ReadVariables.insta.gameVar.health.allStarsTillNow >= 8000 * i)
+            if (ReadVariables.insta.gameVar.health.allStarsTillNow >= 8000 * starsNeededMultiplier)
             {
                 lb.srText.text = lb.levelNumber.ToString();
                 lb.isInteractable = true;
@@ -75,7 +75,7 @@ public class FinalPlayPanelScript : MonoBehaviour , IPointerClickHandler
         }
         if (levelNumber == 5)
         {
-            if (ReadVariables.insta.gameVar.health.allStarsTillNow >= 16000 * i)
+            if (ReadVariables.insta.gameVar.health.allStarsTillNow >= 16000 * starsNeededMultiplier)
             {
                 lb.srText.text = lb.levelNumber.ToString();
                 lb.isInteractable = true;
@@ -89,7 +89,7 @@ public class FinalPlayPanelScript : MonoBehaviour , IPointerClickHandler
         }
         if (levelNumber == 13)
         {
-            if (ReadVariables.insta.gameVar.health.allStarsTillNow >= 32000 * i)
+            if (ReadVariables.insta.gameVar.health.allStarsTillNow >= 32000 * starsNeededMultiplier)
             {
                 lb.srText.text = lb.levelNumber.ToString();
                 lb.isInteractable = true;

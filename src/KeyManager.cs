@@ -2,8 +2,8 @@ using UnityEngine;
 
 /// <summary>
 /// Turns stars into revive keys and tops up each level's lives from the stored key pool. Lives per
-/// level are capped by maxSlotForLife (2). k counts the refills left until OnRestart, and
-/// UseReviveKey spends it too.
+/// level are capped by maxSlotForLife (2). refillsLeft counts the refills left until OnRestart,
+/// and UseReviveKey spends it too.
 /// </summary>
 public class KeyManager : MonoBehaviour
 {
@@ -11,7 +11,7 @@ public class KeyManager : MonoBehaviour
 	
 	int emptySlotForLife = 0;
 	int valueOfOneKey = 1000;
-	int k = 3;
+	int refillsLeft = 3;
 	int maxSlotForLife = 2;
 	
 	void Awake()
@@ -69,8 +69,8 @@ public class KeyManager : MonoBehaviour
 	{
 		// A refill happens only when lives are below 2. Example: 0 lives and 5 keys fill both
 		// slots and leave 3 keys. With 0 lives and 1 key, the rider gets 1 life and 0 keys. With
-		// no keys, the second branch adds nothing but still spends k.
-		if(k>0 && ReadVariables.insta.gameVar.health.reviveKeysForLevel < maxSlotForLife)
+		// no keys, the second branch adds nothing but still spends a refill.
+		if(refillsLeft>0 && ReadVariables.insta.gameVar.health.reviveKeysForLevel < maxSlotForLife)
 		{	
 			emptySlotForLife = maxSlotForLife - ReadVariables.insta.gameVar.health.reviveKeysForLevel;
 			if(ReadVariables.insta.gameVar.health.allReviveKeys >= emptySlotForLife)
@@ -79,7 +79,7 @@ public class KeyManager : MonoBehaviour
 				ReadVariables.insta.gameVar.health.allReviveKeys = ReadVariables.insta.gameVar.health.allReviveKeys - emptySlotForLife;
 				SaveMyReviveKeysForLevel(ReadVariables.insta.gameVar.health.reviveKeysForLevel);
 				SaveMyAllReviveKeys(ReadVariables.insta.gameVar.health.allReviveKeys);
-				k--;
+				refillsLeft--;
 			}
 			else if(ReadVariables.insta.gameVar.health.allReviveKeys < emptySlotForLife)
 			{    			
@@ -88,7 +88,7 @@ public class KeyManager : MonoBehaviour
 				
 				SaveMyReviveKeysForLevel(ReadVariables.insta.gameVar.health.reviveKeysForLevel);
 				SaveMyAllReviveKeys(ReadVariables.insta.gameVar.health.allReviveKeys);
-				k--;
+				refillsLeft--;
 			}
 			
 		}
@@ -121,8 +121,8 @@ public class KeyManager : MonoBehaviour
 	
 	public void UseReviveKey()
 	{
-		// Each use also spends one of the k refill chances.
-		k--;
+		// Each use also spends one of the refill chances left.
+		refillsLeft--;
 		ReadVariables.insta.gameVar.health.reviveKeysForLevel--;
 		SaveMyReviveKeysForLevel(ReadVariables.insta.gameVar.health.reviveKeysForLevel);
 		UIManager.insta.RefreshHUD();
@@ -131,7 +131,7 @@ public class KeyManager : MonoBehaviour
 	public void OnRestart()
 	{
 		// Restores three refill chances before refilling for the new run.
-		k = 3;
+		refillsLeft = 3;
 		maxSlotForLife = 2;
 		GetReviveKeyForLevel();
 	}

@@ -8,7 +8,7 @@ using DigitalRuby.SoundManagerNamespace;
 public class ReadLevel : MonoBehaviour {
 
 	public List<Items> objectList;
-	Items i;
+	Items item;
 	public static ReadLevel insta;
 	public CustomTagClass[] arrayOfCustTag;
 	void Awake () {
@@ -28,12 +28,12 @@ public class ReadLevel : MonoBehaviour {
 	/// Adds the object's tag name, position, rotation and scale to the list.
 	/// </summary>
 	void ObjectListDynamic(GameObject o,string name) {
-		// i is a struct reused by value, so each Add keeps its own copy.
-		i.Name = name;
-		i.Position = o.transform.position;
-		i.Rotation = o.transform.rotation.eulerAngles;
-		i.Scale = o.transform.localScale;
-		objectList.Add(i);
+		// item is a struct reused by value, so each Add keeps its own copy.
+		item.Name = name;
+		item.Position = o.transform.position;
+		item.Rotation = o.transform.rotation.eulerAngles;
+		item.Scale = o.transform.localScale;
+		objectList.Add(item);
 	}
 
 }
