@@ -13,7 +13,7 @@ public class Speed : MonoBehaviour
 	private float height;
 	private float miniDist;
 	private float flyTime;
-	private float startXPosY;
+	private float flyStartY;
 	private Vector3 playersSpeedPos; 
 	private Quaternion playersSpeedRot;
 	[HideInInspector]
@@ -171,7 +171,7 @@ public class Speed : MonoBehaviour
     IEnumerator CancelFly()
 	{
 		if(!AnimationManager.insta.anim.GetBool("Fly"))
-			startXPosY = transform.position.y;
+			flyStartY = transform.position.y;
 		AnimationManager.insta.anim.SetBool("Fly", true);
 		LaneAndJumpController.insta.isJumping = true;
 		float goToSky = 1.5f;
@@ -179,7 +179,7 @@ public class Speed : MonoBehaviour
 		while(goToSky >= 0)
 		{
 			goToSky -= 1f * Time.deltaTime;
-			transform.position = Vector3.Lerp(transform.position, new Vector3(transform.position.x, startXPosY + ReadVariables.insta.gameVar.flyHeight, transform.position.z), 6f * Time.deltaTime);
+			transform.position = Vector3.Lerp(transform.position, new Vector3(transform.position.x, flyStartY + ReadVariables.insta.gameVar.flyHeight, transform.position.z), 6f * Time.deltaTime);
 			yield return 0;
 		}
 		while(flyTime > 0)
@@ -190,7 +190,7 @@ public class Speed : MonoBehaviour
 		while(backTOGround >= 0)
 		{
 			backTOGround -= 1f * Time.deltaTime;
-			transform.position = Vector3.Lerp(transform.position, new Vector3(transform.position.x, startXPosY, transform.position.z), 3f * Time.deltaTime);
+			transform.position = Vector3.Lerp(transform.position, new Vector3(transform.position.x, flyStartY, transform.position.z), 3f * Time.deltaTime);
 			yield return 0;
 		}
 		AnimationManager.insta.anim.SetBool("Fly", false);

@@ -38,7 +38,7 @@ public class Tutorial : MonoBehaviour
     }
     private Vector2 currentPos;
     Tutorial.DirectionInput directInput;
-    private float value = 40;
+    private float minSwipeDistance = 40;
 
     void Start()
     {
@@ -198,22 +198,22 @@ public class Tutorial : MonoBehaviour
             {
                 // Horizontal is tested before vertical, so a diagonal move past the threshold on
                 // both axes counts as left or right.
-                if(Input.mousePosition.x - currentPos.x > value)
+                if(Input.mousePosition.x - currentPos.x > minSwipeDistance)
                 {
                     directInput = Tutorial.DirectionInput.Right;
                     activeInput = false;
                 }
-                else if(Input.mousePosition.x - currentPos.x < -value)
+                else if(Input.mousePosition.x - currentPos.x < -minSwipeDistance)
                 {
                     directInput = Tutorial.DirectionInput.Left;
                     activeInput = false;
                 }
-                else if(Input.mousePosition.y - currentPos.y > value)
+                else if(Input.mousePosition.y - currentPos.y > minSwipeDistance)
                 {
                     directInput = Tutorial.DirectionInput.Up;
                     activeInput = false;
                 }
-                else if(Input.mousePosition.y - currentPos.y < -value)
+                else if(Input.mousePosition.y - currentPos.y < -minSwipeDistance)
                 {
                     directInput = Tutorial.DirectionInput.Down;
                     activeInput = false;

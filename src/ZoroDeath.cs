@@ -14,7 +14,7 @@ public class ZoroDeath : MonoBehaviour
     private Vector3 positionAfterDeath;
     private float speed = 2.06f;
     
-    private Transform perentTra;
+    private Transform deathParent;
     public static ZoroDeath insta;
 
     float deathTime = 5f;
@@ -35,7 +35,7 @@ public class ZoroDeath : MonoBehaviour
         startQut = transform.localRotation;
         positionAfterDeath = new Vector3(0, -0.703f, -1.61f);
         
-           perentTra = gameObject.GetComponentInParent<Speed>().gameObject.transform;
+           deathParent = gameObject.GetComponentInParent<Speed>().gameObject.transform;
 
         
 
@@ -60,9 +60,9 @@ public class ZoroDeath : MonoBehaviour
     IEnumerator IZoroDeath()
     {
         yield return new WaitForSeconds(waitT1);
-        transform.parent = perentTra;
-        float val = 0;
-        float valT = 0;
+        transform.parent = deathParent;
+        float curveValue = 0;
+        float curveTime = 0;
         yield return new WaitForSeconds(waitT2);
         
         // deathTime starts at 5, so the first fall runs about 4 seconds; after it is set to 2, a
@@ -71,14 +71,14 @@ public class ZoroDeath : MonoBehaviour
         {
             deathTime -= Time.deltaTime;
 
-            valT += Time.deltaTime;
-            val = jc.jumpCurve.Evaluate(valT);
+            curveTime += Time.deltaTime;
+            curveValue = jc.jumpCurve.Evaluate(curveTime);
             
             
 
             // Lerp factor is 2*2.06*deltaTime, about 0.14 at 60 fps, so each frame closes roughly
             // 14% of the remaining gap.
-            transform.localPosition = Vector3.Lerp(transform.localPosition, new Vector3(LaneAndJumpController.insta.gameObject.transform.localPosition.x, positionAfterDeath.y + val, positionAfterDeath.z), 2*speed * Time.deltaTime);
+            transform.localPosition = Vector3.Lerp(transform.localPosition, new Vector3(LaneAndJumpController.insta.gameObject.transform.localPosition.x, positionAfterDeath.y + curveValue, positionAfterDeath.z), 2*speed * Time.deltaTime);
             yield return 0;
         }
         deathTime = 2f;
