@@ -28,18 +28,18 @@ public class WriteLevel : MonoBehaviour {
 		// The root name is fixed whatever the level; LoadLevel reads by child tag names only.
 		writer.WriteStartElement("Level01"); // writes <Level01>
 		print ("Total number of objects written: "+ReadLevel.insta.objectList.Count);
-		foreach(Items i in ReadLevel.insta.objectList){ // write in writer x,y,z //start of object
-			writer.WriteStartElement(i.Name);
+		foreach(Items item in ReadLevel.insta.objectList){ // write in writer x,y,z //start of object
+			writer.WriteStartElement(item.Name);
 			// Numbers are written with a dot whatever the culture, as LoadLevel parses them.
-			writer.WriteAttributeString("pos.x",i.Position.x.ToString(CultureInfo.InvariantCulture));
-			writer.WriteAttributeString("pos.y",i.Position.y.ToString(CultureInfo.InvariantCulture));
-			writer.WriteAttributeString("pos.z",i.Position.z.ToString(CultureInfo.InvariantCulture));
-			writer.WriteAttributeString("rot.x",i.Rotation.x.ToString(CultureInfo.InvariantCulture));
-			writer.WriteAttributeString("rot.y",i.Rotation.y.ToString(CultureInfo.InvariantCulture));
-			writer.WriteAttributeString("rot.z",i.Rotation.z.ToString(CultureInfo.InvariantCulture));
-			writer.WriteAttributeString("sca.x",i.Scale.x.ToString(CultureInfo.InvariantCulture));
-			writer.WriteAttributeString("sca.y",i.Scale.y.ToString(CultureInfo.InvariantCulture));
-			writer.WriteAttributeString("sca.z",i.Scale.z.ToString(CultureInfo.InvariantCulture));
+			writer.WriteAttributeString("pos.x",item.Position.x.ToString(CultureInfo.InvariantCulture));
+			writer.WriteAttributeString("pos.y",item.Position.y.ToString(CultureInfo.InvariantCulture));
+			writer.WriteAttributeString("pos.z",item.Position.z.ToString(CultureInfo.InvariantCulture));
+			writer.WriteAttributeString("rot.x",item.Rotation.x.ToString(CultureInfo.InvariantCulture));
+			writer.WriteAttributeString("rot.y",item.Rotation.y.ToString(CultureInfo.InvariantCulture));
+			writer.WriteAttributeString("rot.z",item.Rotation.z.ToString(CultureInfo.InvariantCulture));
+			writer.WriteAttributeString("sca.x",item.Scale.x.ToString(CultureInfo.InvariantCulture));
+			writer.WriteAttributeString("sca.y",item.Scale.y.ToString(CultureInfo.InvariantCulture));
+			writer.WriteAttributeString("sca.z",item.Scale.z.ToString(CultureInfo.InvariantCulture));
 			writer.WriteEndElement();
 		}
 		writer.WriteEndElement(); // end of </Level01>
